@@ -1,0 +1,125 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// A water pool or sun spot zone; water pools shrink as the player drinks and are destroyed once
+/// their amount is used up.
+/// </summary>
+public class TriggerEnter : MonoBehaviour
+{
+    [SerializeField] private GameManager.InteractionState _interactionState; // Calls interaction state from GM
+    /// <summary>
+    /// The water a pool holds, measured as the player's water gain since entering.
+    /// </summary>
+    [SerializeField] private float pool = 120f;
+    public bool isActive = false; // Boolean to check if it's active or not
+    private float startWater;
+
+    private Vector3 originalLocalScale;
+    private float myRelativeScale = 1;
+    private float toRest = 0;
+
+    void Start() // Start is called before the first frame update
+    {
+        // Delayed so BunnyEnemie.Instance is assigned first.
+        Invoke("Suscribe", 0.5f); // Subscribe to the bunny after a short delay
+        originalLocalScale = transform.localScale;
+
+    }
+    public void IncreaseScale(float objectScaleSpeed)
+    {
+        myRelativeScale -= Time.deltaTime * objectScaleSpeed; // Reduce scale over time
+        // The cube root turns a linear drop in volume into a uniform scale, for example a relative
+        // volume of 0.125 gives half the size.
+        transform.localScale = originalLocalScale * Mathf.Pow(myRelativeScale, 1.0f / 3.0f); // Make reduce uniform to cube
+    }
+    private void Suscribe()
+    {
+        if (_interactionState == GameManager.InteractionState.SunLight)
+        {
+            BunnyEnemie.Instance.SuscribePosition(this); // Suscribe position if object is sun spot
+        }
+
+
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.transform.CompareTag("Player")) // Check if the object that is touching this, is the player
+        {
+            // Entry water is the baseline the drunk amount is measured from, so leaving and coming
+            // back restarts the count from zero.
+            startWater = GameManager.Instance.CarrotWater; // Trigger water effect
+            Debug.Log(pool);
+
+        }
+
+    }
+
+    private void OnTriggerStay(Collider other)
+    {
+        if (other.transform.CompareTag("Player")) // Check if the object that is touching this, is the player
+        {
+            GameManager.Instance.interactionState = _interactionState; // Interaction state from GM is set here
+            isActive = true; // Active collision and disable when player is not in
+            // toRest is only updated while drinking, so the pool is destroyed on a later frame
+            // where drinking stops or toRest has passed pool.
+            if (GameManager.Instance.playerIsDrinking && toRest <= pool && _interactionState == GameManager.InteractionState.Water && !GameManager.Instance.isFullOfWater) // Conditionals for water drinking
+            {
+                toRest = GameManager.Instance.CarrotWater - startWater; // 120- currentwater (how much player drink) > Rest
+                IncreaseScale(.35f); // Change size of pool
+            }
+            else
+            {
+                if (toRest >= pool) // Destroy effect
+                {
+                    Destroy(gameObject, 0.1f); // Dstory after 0.1s
+
+                }
+            }
+            if (_interactionState == GameManager.InteractionState.SunLight && GameManager.Instance.CarrotWater > 0 && GameManager.Instance.carrotState == GameManager.CarrotState.OnRoot) // Condictionals on sun light
+            {
+                // Starts a new coroutine on every physics step inside the spot, so drain and
+                // growth speed up the longer the player stays.
+                StartCoroutine(ConsumeWaterAndGrow()); // Consume water and grow 
+            }
+        }
+    }
+    void OnTriggerExit(Collider other)
+    {
+
+        // Any collider leaving clears the player's interaction state, not just the player.
+        GameManager.Instance.interactionState = GameManager.InteractionState.None; // Here we restore the state of interaction without touching it
+        isActive = false; // At exit we put in false the boolean for touching
+
+    }
+
+    IEnumerator ConsumeWaterAndGrow() // Here we create the loop corutine
+    {
+        
+            while (true)
+            {
+                // Moves 0.3 water into 0.3 size each step, so size grows by as much water as is
+                // spent.
+                GameManager.Instance.CarrotWater -= 0.3f; // Remove water to grow
+                GameManager.Instance.CarrotSize += 0.3f; // Grow until
+
+                if (GameManager.Instance.CarrotWater < 0) // Restore to original
+                {
+                    yield break;
+                }
+
+                yield return new WaitForSeconds(0.01f); // Frequency of game
+            }
+    }
+    /// <summary>
+    /// Removes the spot from the bunny list and puts the player back into Free, whatever it was
+    /// doing.
+    /// </summary>
+    private void OnDestroy()
+    {
+        BunnyEnemie.Instance.Desuscribe(this); // On destroy this effect there is a Bunny that he has to follow. If not, he will remain in this point forever
+        GameManager.Instance.playerIsDrinking = false; // Remove drinking mode
+        GameManager.Instance.carrotState = GameManager.CarrotState.Free; // Remove drinking mode
+    }
+}
