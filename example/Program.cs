@@ -60,9 +60,10 @@ static void Run(string[] words)
 
 static string Status()
 {
-    var status = $"t={Time.time:F2} scene={SceneManager.GetActiveScene().name}";
+    var scene = SceneManager.GetActiveScene().name;
+    var status = $"t={Time.time:F2} scene={scene}";
     var manager = GameManager.Instance;
-    if (SceneManager.GetActiveScene().name != "Level" || !manager) return status;
+    if (scene != "Level" || !manager) return status;
     var player = manager.PlayerObject.transform;
     var noise = GameObject.Find("CM vcam1").GetComponent<CinemachineVirtualCamera>().GetCinemachineComponent<CinemachineBasicMultiChannelPerlin>();
     return status + $" state={manager.carrotState} interaction={manager.interactionState}" +

@@ -83,6 +83,7 @@ public class JobTests
     {
         Hold("Move", 0, 1, 1);
         Assert.Equal(2, Player.position.z, 0.05);
+        Assert.Equal(1, GameObject.Find("Model").GetComponent<Animator>().GetFloat("movement_magnitude"));
 
         GameObject.Find("Main Camera").transform.eulerAngles = new Vector3(0, 90, 0);
         Hold("Move", 0, 1, 1);
@@ -146,6 +147,8 @@ public class JobTests
         Press("OnRoot");
         Assert.Equal(GameManager.CarrotState.OnRoot, Manager.carrotState);
         Assert.Equal(180, GameObject.Find("Models").transform.eulerAngles.y, 0.5);
+        Engine.Step();
+        Assert.True(GameObject.Find("leaf").GetComponent<Animator>().GetBool("isPrayingToSun"));
 
         Engine.Run(0.5f);
         Assert.True(Manager.CarrotWater < 0);
