@@ -36,6 +36,10 @@ public class GameManager : MonoBehaviour
 
     [HideInInspector] public bool isRotated = false;
 
+    private bool isWaterGrowing = false; // True while the WaterGrowth coroutine runs
+    private bool hasGrownToAdult = false; // True once the size has turned the carrot into the adult
+    private bool isLoadingScene = false; // True once the victory or game over scene is loading
+
     public PlayerInput _playerInput;
 
     public GameObject PlayerObject
@@ -91,15 +95,19 @@ public class GameManager : MonoBehaviour
                 // Stopping by name matches the coroutine started with a string, and it runs on
                 // every Free frame.
                 StopCoroutine("WaterGrowth"); // Stop Drinking on Free state
+                isWaterGrowing = false;
                 stem.GetComponent<Animator>().SetBool("isPrayingToSun", false); // Play animations for drinking
                 leaf.GetComponent<Animator>().SetBool("isPrayingToSun", false);
                 break;
             case CarrotState.Drinking:
                 if (!isFullOfWater) // If it's not full enmty for drinking
                 {
-                    // This runs every frame while Drinking, so a new WaterGrowth coroutine starts
-                    // each frame and water fills far faster than waterAdded per growthLapse.
-                    StartCoroutine("WaterGrowth");
+                    // Only one WaterGrowth runs, so water fills by waterAdded per growthLapse.
+                    if (!isWaterGrowing)
+                    {
+                        StartCoroutine("WaterGrowth");
+                        isWaterGrowing = true;
+                    }
                     stem.GetComponent<Animator>().SetBool("isPrayingToSun", true); // Play animations for drinking
                     leaf.GetComponent<Animator>().SetBool("isPrayingToSun", true);
                 }
@@ -128,14 +136,17 @@ public class GameManager : MonoBehaviour
             isFullOfWater = false; // Change boolean if it's free
 
         }
-        // Loads the victory scene on every frame while the size stays at or above 480.
-        if (carrotSize >= 480) // When carrot grows so much
+        // Loads the victory scene once the size reaches 480.
+        if (carrotSize >= 480 && !isLoadingScene) // When carrot grows so much
         {
+            isLoadingScene = true;
             SceneManager.LoadSceneAsync("Victory", LoadSceneMode.Single); // Go to win scene
         }
-        // Only upgrades from Child to Adult; switching back is left to the player's toggle.
-        if(carrotSize >= 360 && carrotModel == CarrotModel.Child) // When carrot grows mid amount
+        // Upgrades from Child to Adult once; switching back is left to the player's toggle.
+        if(carrotSize >= 360 && carrotModel == CarrotModel.Child && !hasGrownToAdult) // When carrot grows mid amount
         {
+           hasGrownToAdult = true;
+           carrotModel = CarrotModel.Adult;
            ChangeCarrotModel(CarrotModel.Adult); // Change to adult
         }
 
@@ -174,11 +185,16 @@ public class GameManager : MonoBehaviour
     
     public void DoDamage(float amount) // Set damage from eveyrthing damageable
     {
+        if (isLoadingScene) // No more hits once the game over or victory scene is loading
+        {
+            return;
+        }
         carrotWater -= amount; // Remove water
         _hitAnimation.SetTrigger("Hit"); // Play the hit animation
-        // At or below zero water the game over scene loads, but later hits still subtract.
+        // At or below zero water the game over scene loads.
         if (carrotWater <= 0)
         {
+            isLoadingScene = true;
             SceneManager.LoadSceneAsync("GameOver", LoadSceneMode.Single); // Go to GameOver Scene
         }
     }

@@ -97,8 +97,8 @@ private void CheckRotation()
 }
     private void CheckExit() // WE want to exit with escape
     {
-        // IsPressed loads the menu again on every frame the key is held.
-        if (playerInput.actions["Exit"].IsPressed()) // Create escpae with pressing
+        // Only the first frame of a press loads the menu, however long the key is held.
+        if (playerInput.actions["Exit"].triggered) // Create escpae with pressing
         {
             SceneManager.LoadSceneAsync("MainMenu", LoadSceneMode.Single); // Go to MAIN MENU
         }

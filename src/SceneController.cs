@@ -29,10 +29,11 @@ public class SceneController : MonoBehaviour// This script regulate main menu
             return;
         }
 
-        // This fires every frame while input is held, which can start more than one scene load.
+        // The screen stops updating once the load starts, so holding input starts only one scene load.
         if (Input.anyKey || (Gamepad.current != null && Gamepad.current.IsPressed())) // If any key is pressed or you have a gamepad, goes to next scene
         {
                 SceneManager.LoadSceneAsync(nextScene, LoadSceneMode.Single);
+                enabled = false;
         }
         
     }

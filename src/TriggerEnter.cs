@@ -18,6 +18,7 @@ public class TriggerEnter : MonoBehaviour
     private Vector3 originalLocalScale;
     private float myRelativeScale = 1;
     private float toRest = 0;
+    private bool isGrowing = false; // True while ConsumeWaterAndGrow runs
 
     void Start() // Start is called before the first frame update
     {
@@ -77,10 +78,10 @@ public class TriggerEnter : MonoBehaviour
 
                 }
             }
-            if (_interactionState == GameManager.InteractionState.SunLight && GameManager.Instance.CarrotWater > 0 && GameManager.Instance.carrotState == GameManager.CarrotState.OnRoot) // Condictionals on sun light
+            if (_interactionState == GameManager.InteractionState.SunLight && GameManager.Instance.CarrotWater > 0 && GameManager.Instance.carrotState == GameManager.CarrotState.OnRoot && !isGrowing) // Condictionals on sun light
             {
-                // Starts a new coroutine on every physics step inside the spot, so drain and
-                // growth speed up the longer the player stays.
+                // Only one coroutine runs at a time, so drain and growth keep their pace.
+                isGrowing = true;
                 StartCoroutine(ConsumeWaterAndGrow()); // Consume water and grow 
             }
         }
@@ -97,7 +98,7 @@ public class TriggerEnter : MonoBehaviour
     IEnumerator ConsumeWaterAndGrow() // Here we create the loop corutine
     {
         
-            while (true)
+            while (GameManager.Instance.carrotState == GameManager.CarrotState.OnRoot) // Only while the player stays rooted
             {
                 // Moves 0.3 water into 0.3 size each step, so size grows by as much water as is
                 // spent.
@@ -106,11 +107,12 @@ public class TriggerEnter : MonoBehaviour
 
                 if (GameManager.Instance.CarrotWater < 0) // Restore to original
                 {
-                    yield break;
+                    break;
                 }
 
                 yield return new WaitForSeconds(0.01f); // Frequency of game
             }
+            isGrowing = false;
     }
     /// <summary>
     /// Removes the spot from the bunny list and puts the player back into Free, whatever it was

@@ -49,7 +49,7 @@ public class JobTests
     {
         WalkTo(0, 4);
         Press("OnRoot");
-        Engine.Run(1);
+        Engine.Run(6.5f);
     }
 
     static bool RunUntil(Func<bool> condition, float seconds)
@@ -121,18 +121,18 @@ public class JobTests
         Assert.Equal(GameManager.InteractionState.Water, Manager.interactionState);
 
         Press("OnRoot");
-        Engine.Run(0.1f);
+        Engine.Run(1);
         Press("OnRoot");
         var stopped = Manager.CarrotWater;
+        Assert.Equal(22, stopped);
         Engine.Run(1);
         Assert.Equal(GameManager.CarrotState.Free, Manager.carrotState);
         Assert.False(Manager.playerIsDrinking);
-        Assert.InRange(Manager.CarrotWater, 2, 100);
         Assert.Equal(stopped, Manager.CarrotWater);
 
         Press("OnRoot");
         Assert.Equal(GameManager.CarrotState.Drinking, Manager.carrotState);
-        Engine.Run(1);
+        Engine.Run(6);
         Assert.Equal(120, Manager.CarrotWater);
         Assert.False(pool);
         Assert.Equal(GameManager.CarrotState.Free, Manager.carrotState);
@@ -150,13 +150,16 @@ public class JobTests
         Engine.Step();
         Assert.True(GameObject.Find("leaf").GetComponent<Animator>().GetBool("isPrayingToSun"));
 
-        Engine.Run(0.5f);
-        Assert.True(Manager.CarrotWater < 0);
+        Engine.Run(1);
+        Assert.Equal(102, Manager.CarrotWater, 0.5);
         Assert.Equal(120, Manager.CarrotWater + Manager.CarrotSize, 0.1);
 
         Press("OnRoot");
         Assert.Equal(GameManager.CarrotState.Free, Manager.carrotState);
         Assert.Equal(0, Math.Sin(GameObject.Find("Models").transform.eulerAngles.y * Math.PI / 180), 0.01);
+        var standing = Manager.CarrotWater;
+        Engine.Run(0.5f);
+        Assert.Equal(standing, Manager.CarrotWater);
     }
 
     [Fact]
@@ -254,11 +257,9 @@ public class JobTests
         DrinkAtFirstPool();
         WalkTo(0, 10);
         Press("OnRoot");
-        Engine.Run(1);
-        var drained = Manager.CarrotWater;
-        Engine.Run(1.1f);
-        Assert.Equal(drained - 20, Manager.CarrotWater, 0.01);
-        Assert.Equal("GameOver", Scene);
+        Engine.Run(2.1f);
+        Assert.Equal(100, Manager.CarrotWater + Manager.CarrotSize, 0.1);
+        Assert.Equal("Level", Scene);
     }
 
     [Fact]
