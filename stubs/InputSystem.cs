@@ -44,7 +44,6 @@ namespace UnityEngine.InputSystem
         /// <summary>True only in the first frame of a press.</summary>
         public bool triggered => held && heldSince == Engine.frame;
 
-
         public T ReadValue<T>() where T : struct => held && value is T read ? read : default;
 
         /// <summary>The host presses the action from the next frame on, with the value it reads.</summary>
