@@ -55,7 +55,7 @@ public class BettleEnemie : MonoBehaviour
         {
             // The player is looked up lazily, so the check is skipped on frames before the
             // GameManager instance exists.
-            playerPos = (GameManager.Instance.PlayerObject.transform); // Call player
+            playerPos = GameManager.Instance.PlayerObject.transform; // Call player
         }
     }
 

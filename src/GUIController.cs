@@ -17,8 +17,8 @@ public class GUIController : MonoBehaviour
     void Update()
     {
         // Looked up by name every frame, so renaming either object breaks the HUD.
-        var _waterBar = (GameObject.Find("WaterBar").GetComponent<Slider>()); // THe Water bar has the slider called this way
-        var _carrotBar = (GameObject.Find("CarrotBar").GetComponent<Slider>()); // THe carrot bar has the slider called this way
+        var _waterBar = GameObject.Find("WaterBar").GetComponent<Slider>(); // THe Water bar has the slider called this way
+        var _carrotBar = GameObject.Find("CarrotBar").GetComponent<Slider>(); // THe carrot bar has the slider called this way
         _waterBar.value = GameManager.Instance.CarrotWater; // Get water to know how to change the water bar
         _carrotBar.value = GameManager.Instance.CarrotSize; // Get size to know how to change the carrot bar
         

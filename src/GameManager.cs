@@ -86,8 +86,8 @@ public class GameManager : MonoBehaviour
         
         // Only the active model can be found, so whichever of the small or big stem is enabled
         // gets picked; if neither is, the calls below throw.
-        GameObject stem = (bool)GameObject.Find("Model") ? GameObject.Find("Model"): GameObject.Find("Modelbig") ; // Find the active stem model
-        GameObject leaf = (bool)GameObject.Find("leaf") ? GameObject.Find("leaf") : GameObject.Find("leafbig");
+        GameObject stem = GameObject.Find("Model") ? GameObject.Find("Model") : GameObject.Find("Modelbig"); // Find the active stem model
+        GameObject leaf = GameObject.Find("leaf") ? GameObject.Find("leaf") : GameObject.Find("leafbig");
 
         switch (carrotState)
         {

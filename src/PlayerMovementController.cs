@@ -45,8 +45,8 @@ public class PlayerMovementController : MonoBehaviour
 
         // Same active model lookup as in GameManager; it throws if no stem or leaf model is
         // active.
-        GameObject stem = (bool)GameObject.Find("Model") ? GameObject.Find("Model") : GameObject.Find("Modelbig"); // Find the active stem model
-        GameObject leaf = (bool)GameObject.Find("leaf") ? GameObject.Find("leaf") : GameObject.Find("leafbig");
+        GameObject stem = GameObject.Find("Model") ? GameObject.Find("Model") : GameObject.Find("Modelbig"); // Find the active stem model
+        GameObject leaf = GameObject.Find("leaf") ? GameObject.Find("leaf") : GameObject.Find("leafbig");
         stem.GetComponent<Animator>().SetFloat("movement_magnitude", length); // On the root we have the animation running
         leaf.GetComponent<Animator>().SetFloat("movement_magnitude", length); // Change to moving or static
 
