@@ -82,8 +82,8 @@ public class PlayerMovementController : MonoBehaviour
 private void CheckRotation()
 {
     float _yAxis;
-    float _yAxisLook = playerInput.actions["Look"].ReadValue<Vector2>().x; // This is for horizontal
-    float _myAxisLookMouse = playerInput.actions["LookMouse"].ReadValue<Vector2>().x; // This is for mouse
+    float _yAxisLook = playerInput.actions[ActionsConstants.ACTION_PLAYER_LOOK].ReadValue<Vector2>().x; // This is for horizontal
+    float _myAxisLookMouse = playerInput.actions[ActionsConstants.ACTION_PLAYER_LOOK_MOUSE].ReadValue<Vector2>().x; // This is for mouse
 
     // Mouse input wins when it is over 0.5; stick input is scaled by five to feel like mouse
     // movement.
@@ -98,7 +98,7 @@ private void CheckRotation()
     private void CheckExit() // WE want to exit with escape
     {
         // Only the first frame of a press loads the menu, however long the key is held.
-        if (playerInput.actions["Exit"].triggered) // Create escpae with pressing
+        if (playerInput.actions[ActionsConstants.ACTION_PLAYER_EXIT].triggered) // Create escpae with pressing
         {
             SceneManager.LoadSceneAsync("MainMenu", LoadSceneMode.Single); // Go to MAIN MENU
         }
