@@ -83,11 +83,11 @@ private void CheckRotation()
 {
     float _yAxis;
     float _yAxisLook = playerInput.actions[ActionsConstants.ACTION_PLAYER_LOOK].ReadValue<Vector2>().x; // This is for horizontal
-    float _myAxisLookMouse = playerInput.actions[ActionsConstants.ACTION_PLAYER_LOOK_MOUSE].ReadValue<Vector2>().x; // This is for mouse
+    float _yAxisLookMouse = playerInput.actions[ActionsConstants.ACTION_PLAYER_LOOK_MOUSE].ReadValue<Vector2>().x; // This is for mouse
 
     // Mouse input wins when it is over 0.5; stick input is scaled by five to feel like mouse
     // movement.
-    _yAxis = Mathf.Abs(_myAxisLookMouse) > 0.5f ? _myAxisLookMouse : _yAxisLook * 5; // Separate movement of mouse with the movement in mouse
+    _yAxis = Mathf.Abs(_yAxisLookMouse) > 0.5f ? _yAxisLookMouse : _yAxisLook * 5; // Separate movement of mouse with the movement in mouse
 
     if (Mathf.Abs(_yAxis) > 0.1f)
     {

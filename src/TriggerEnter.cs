@@ -17,7 +17,7 @@ public class TriggerEnter : MonoBehaviour
 
     private Vector3 originalLocalScale;
     private float myRelativeScale = 1;
-    private float toRest = 0;
+    private float waterDrunk = 0;
     private bool isGrowing = false; // True while ConsumeWaterAndGrow runs
 
     void Start() // Start is called before the first frame update
@@ -27,7 +27,7 @@ public class TriggerEnter : MonoBehaviour
         originalLocalScale = transform.localScale;
 
     }
-    public void IncreaseScale(float objectScaleSpeed)
+    public void DecreaseScale(float objectScaleSpeed)
     {
         myRelativeScale -= Time.deltaTime * objectScaleSpeed; // Reduce scale over time
         // The cube root turns a linear drop in volume into a uniform scale, for example a relative
@@ -63,16 +63,16 @@ public class TriggerEnter : MonoBehaviour
         {
             GameManager.Instance.interactionState = _interactionState; // Interaction state from GM is set here
             isActive = true; // Active collision and disable when player is not in
-            // toRest is only updated while drinking, so the pool is destroyed on a later frame
-            // where drinking stops or toRest has passed pool.
-            if (GameManager.Instance.playerIsDrinking && toRest <= pool && _interactionState == GameManager.InteractionState.Water && !GameManager.Instance.isFullOfWater) // Conditionals for water drinking
+            // waterDrunk is only updated while drinking, so the pool is destroyed on a later frame
+            // where drinking stops or waterDrunk has passed pool.
+            if (GameManager.Instance.playerIsDrinking && waterDrunk <= pool && _interactionState == GameManager.InteractionState.Water && !GameManager.Instance.isFullOfWater) // Conditionals for water drinking
             {
-                toRest = GameManager.Instance.CarrotWater - startWater; // 120- currentwater (how much player drink) > Rest
-                IncreaseScale(.35f); // Change size of pool
+                waterDrunk = GameManager.Instance.CarrotWater - startWater; // Current water less the water on entry (how much player drink)
+                DecreaseScale(.35f); // Change size of pool
             }
             else
             {
-                if (toRest >= pool) // Destroy effect
+                if (waterDrunk >= pool) // Destroy effect
                 {
                     Destroy(gameObject, 0.1f); // Dstory after 0.1s
 
